@@ -235,8 +235,7 @@ namespace Saas.Dapper.Repositories
         /// </summary>
         protected string GetEntityTableName(Type type)
         {
-            var name= type.GetCustomAttribute<TableAttribute>()?.Name;
-            return name ?? string.Empty;
+            return type.GetCustomAttribute<TableAttribute>()?.Name ?? string.Empty;
         }
 
         /// <summary>
