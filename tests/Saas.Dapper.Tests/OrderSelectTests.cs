@@ -11,7 +11,7 @@ using Xunit;
 namespace Saas.Dapper.Tests;
 
 /// <summary>
-/// Runs each job of the select helpers through the example's module on the rows of db/schema.sql.
+/// Runs the select helpers through the example's module on the rows of db/schema.sql.
 /// </summary>
 public class OrderSelectTests : IDisposable
 {
